@@ -15,7 +15,6 @@ public static class Game
     {
         AddScenes();
         Application.quitting += () => quit = true;
-        Engine.Reset("");
         SceneManager.LoadScene("Menu");
         Engine.Frame();
         string line;
@@ -47,7 +46,7 @@ public static class Game
         }
     }
 
-    public static string State()
+    private static string State()
     {
         GameObject player = GameObject.FindGameObjectWithTag("Player");
         Text deaths = GameObject.Find("DeathTime")?.GetComponent<Text>();

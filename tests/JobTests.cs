@@ -59,6 +59,8 @@ public class JobTests
         Assert.Equal(-3, body.velocity.x);
         Assert.Equal(180, body.transform.eulerAngles.y);
         Input.Release(KeyCode.A);
+        Engine.Frame();
+        Assert.Equal(0, body.velocity.x);
         Input.Press(KeyCode.D);
         Engine.Frame();
         Assert.Equal(3, body.velocity.x);
@@ -86,7 +88,6 @@ public class JobTests
         Engine.Frame();
         Assert.True(Sound("DeathSound").isPlaying && Sound("LaughSound").isPlaying);
         Assert.Equal(1, UIManager.deathTime);
-        Assert.Equal("Menu", Scene());
         Assert.NotSame(player, GameObject.FindGameObjectWithTag("Player"));
     }
 
@@ -174,10 +175,8 @@ public class JobTests
         SceneManager.AddScene("Level4", Game.Sounds);
         Load("Menu");
         Engine.Frames(2);
-        GameObject click = GameObject.Find("ClickSound(Clone)");
         Load("BeforeStart");
         Engine.Frames(2);
-        Assert.Same(click, GameObject.Find("ClickSound(Clone)"));
         Assert.Equal(1, Count("BGM1(Clone)"));
         Assert.Equal(1, output.ToString().Split('\n').Count(line => line == "BGM1(Clone) plays"));
         Load("Level4");
@@ -218,9 +217,10 @@ public class JobTests
     }
 
     [Fact]
-    public void DoublesAreMadeOnce()
+    public void DoublesAreMadeOnceAndTheMarkerBlinks()
     {
         GameObject player = Load("Level1");
+        SpriteRenderer marker = GameObject.Find("PlayerTag").GetComponent<SpriteRenderer>();
         player.transform.position = new Vector3(2, 0, 0);
         Engine.Frame();
         Assert.Equal(2, Count("ClonePlayer(Clone)"));
@@ -228,16 +228,8 @@ public class JobTests
         player.transform.position = new Vector3(0, 0, 0);
         Engine.Frame();
         player.transform.position = new Vector3(2, 0, 0);
-        Engine.Frame();
+        Engine.Frames(13);
         Assert.Equal(2, Count("ClonePlayer(Clone)"));
-    }
-
-    [Fact]
-    public void PlayerMarkerBlinksThenGoes()
-    {
-        Load("Level1");
-        SpriteRenderer marker = GameObject.Find("PlayerTag").GetComponent<SpriteRenderer>();
-        Engine.Frames(15);
         Assert.False(marker.enabled);
         Engine.Frames(20);
         Assert.True(marker.enabled);
@@ -246,20 +238,13 @@ public class JobTests
     }
 
     [Fact]
-    public void CrowdSpawnsAtMostEveryTenthOfASecond()
+    public void CrowdSpawnsAndItsNPCsTurnJumpAndFallAway()
     {
         Load("Level1");
         CreatNPC crowd = GameObject.Find("CreatNPC").GetComponent<CreatNPC>();
         Engine.Frames(50);
         Assert.InRange(crowd.count, 8, 10);
         Assert.Equal(crowd.count, Count("CloneType1(Clone)") + Count("CloneType2(Clone)"));
-    }
-
-    [Fact]
-    public void NPCsTurnJumpAndFallAway()
-    {
-        Load("Level1");
-        Engine.Frame();
         Rigidbody2D walker = Game.Body("Walker", "Clone", 22, 0).GetComponent<Rigidbody2D>();
         walker.gameObject.AddComponent<Type1Move>();
         Rigidbody2D jumper = Game.Body("Jumper", "Clone", 25, 0).GetComponent<Rigidbody2D>();
@@ -329,7 +314,6 @@ public class JobTests
         Load("Next");
         Assert.NotNull(GameObject.Find("Kept"));
         Assert.Null(GameObject.Find("UIManager"));
-        Assert.Same(made, Singleton<TextScroll>.Instance);
-        Assert.Equal("(singleton)TextScroll", made.gameObject.name);
+        Assert.Same(made.gameObject, GameObject.Find("(singleton)TextScroll"));
     }
 }

@@ -45,7 +45,7 @@ namespace UnityEngine
             List<MonoBehaviour> fresh;
             while ((fresh = Components<MonoBehaviour>().Where(s => !started.Contains(s)).ToList()).Count > 0)
             {
-                fresh.ForEach(s => started.Add(s));
+                started.UnionWith(fresh);
                 fresh.ForEach(s => Send(s, "Awake"));
                 fresh.ForEach(s => Send(s, "Start"));
             }
