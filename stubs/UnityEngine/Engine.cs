@@ -126,6 +126,7 @@ namespace UnityEngine
         private static void Physics()
         {
             List<Collider2D> colliders = Components<Collider2D>();
+            List<Collider2D> solids = colliders.Where(c => !c.isTrigger && c.GetComponent<Rigidbody2D>() == null).ToList();
             foreach (Rigidbody2D body in Components<Rigidbody2D>())
             {
                 Collider2D own = body.GetComponent<Collider2D>();
@@ -134,7 +135,7 @@ namespace UnityEngine
                 body.velocity.y -= 9.81f * body.gravityScale * Time.deltaTime;
                 body.transform.position += body.velocity * Time.deltaTime;
                 Vector3 position = body.transform.position;
-                foreach (Collider2D solid in colliders.Where(c => !c.isTrigger && c.GetComponent<Rigidbody2D>() == null))
+                foreach (Collider2D solid in solids)
                 {
                     float top = solid.transform.position.y + solid.size.y / 2;
                     if (body.velocity.y < 0 && bottom >= top - 0.001f && position.y - half.y < top
