@@ -19,8 +19,7 @@ public class CameraMove : MonoBehaviour
     {
         if (lEdge < Player.transform.position.x)
         {
-            Vector3 tmp = Player.transform.position;
-            if (tmp.x < rEdge)
+            if (Player.transform.position.x < rEdge)
             {
                 transform.position = Vector3.SmoothDamp(transform.position, new Vector3(Player.transform.position.x, 0, -10), ref currentVelocity, smoothTime);
 
