@@ -25,17 +25,16 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
                 if (null == _instance)
                 {
                     _instance = (T)FindObjectOfType(typeof(T));
-                    int num = FindObjectsOfType(typeof(T)).Length;
-                    if (num > 1)
+                    if (FindObjectsOfType(typeof(T)).Length > 1)
                     {
                         return _instance;
                     }
                     if (null == _instance)
                     {
-                        GameObject gameObject = new GameObject();
-                        _instance = gameObject.AddComponent<T>();
-                        gameObject.name = "(singleton)" + typeof(T);
-                        DontDestroyOnLoad(gameObject);
+                        GameObject singleton = new GameObject();
+                        _instance = singleton.AddComponent<T>();
+                        singleton.name = "(singleton)" + typeof(T);
+                        DontDestroyOnLoad(singleton);
                     }
                 }
                 return _instance;
