@@ -3,13 +3,13 @@ using UnityEngine;
 public class WinCamera : MonoBehaviour
 {
     public Camera wincamera;
-    private float x;
+    private float size;
     private float Timer;
 
     // Start is called before the first frame update
     void Start()
     {
-        x = 5;
+        size = 5;
         Timer = 0;
     }
 
@@ -19,9 +19,9 @@ public class WinCamera : MonoBehaviour
         Timer += Time.deltaTime;
         if(Timer > 3)
         {
-            wincamera.orthographicSize = x;
-            if(x >= 2.5)
-            x -= Time.deltaTime;
+            wincamera.orthographicSize = size;
+            if(size >= 2.5)
+            size -= Time.deltaTime;
         }
     }
 }
