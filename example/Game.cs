@@ -1,5 +1,5 @@
-// The start: does Unity's part for the game's scripts on the stand-in engine. It builds the scenes that
-// the scripts load by name, with the objects their jobs need, runs the frame loop and passes typed keys.
+// Entry point: does Unity's part for the game's scripts on the stand-in engine. It builds the scenes that
+// the scripts load by name, with the objects they use, runs the frame loop and passes typed keys.
 using System;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// The jobs of shared/jobs.md, through the scripts on the stand-in engine and the example's scenes.
+// What the game does, through the scripts on the stand-in engine and the example's scenes.
 // The scripts keep static state and the stand-in holds one scene, so the tests run one at a time.
 using System;
 using System.IO;
@@ -11,9 +11,9 @@ using Object = UnityEngine.Object;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests
+public class GameTests
 {
-    public JobTests()
+    public GameTests()
     {
         Game.AddScenes();
         Engine.Reset("Test");
